@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public static class Host {
 	static HashSet<GameObject> started = new HashSet<GameObject>();
 	static HashSet<(Rigidbody, Collider)> touched = new HashSet<(Rigidbody, Collider)>();
-	static string seen = "";
+	public static string Shown { get; private set; } = "";
 
 	static void Main (string[] args) {
 		string level = args.Length > 0 ? args[0] : "Level1";
@@ -20,10 +20,9 @@ public static class Host {
 		if (LevelManagerMultiplayer.MultiplayerMode) {
 			var hud = Object.FindObjectsOfType<MultiplayerHUDManager>()[0];
 			hud.Accelerate(null);
-			PhotonNetwork.playerList = new[] { new PhotonPlayer() };
-			GameObject.Find("NetworkManager").SendMessage("OnJoinedRoom");
+			Join(false);
 			Run(30);
-			Join();
+			Join(true);
 			var bar = Object.FindObjectsOfType<ProgressBar>()[0];
 			for (int frame = 1; frame <= 600; frame++) {
 				GameObject.Find("Network Player").transform.position += new Vector3(45 * Time.deltaTime, 0);
@@ -44,24 +43,25 @@ public static class Host {
 		}
 	}
 
-	// Opens a level from the main menu, as a race through LevelManagerMultiplayer, and runs its first frame.
+	// Opens a level from the main menu, a race through LevelManagerMultiplayer, and runs two frames:
+	// GameManager's Start, then the Start of the objects it set up.
 	public static void Open (string level, bool multi) {
 		SceneManager.sceneLoaded -= Build;
 		SceneManager.sceneLoaded += Build;
 		Time.deltaTime = 1 / 30f;
 		if (multi) {
-			Add<LevelManagerMultiplayer>("Multiplayer Menu").LoadLevel(level);
+			Add<LevelManagerMultiplayer>("Menu").LoadLevel(level);
 		} else {
 			SceneManager.LoadScene(level);
 		}
-		Run(1);
+		Run(2);
 	}
 
-	// The second rider enters the room.
-	public static void Join () {
-		var other = new PhotonPlayer();
-		PhotonNetwork.playerList = new[] { new PhotonPlayer(), other };
-		GameObject.Find("NetworkManager").SendMessage("OnPhotonPlayerConnected", other);
+	// A rider enters the room: this one (OnJoinedRoom), then the other (OnPhotonPlayerConnected).
+	public static void Join (bool other) {
+		var player = new PhotonPlayer();
+		PhotonNetwork.playerList = other ? new[] { new PhotonPlayer(), player } : new[] { player };
+		GameObject.Find("NetworkManager").SendMessage(other ? "OnPhotonPlayerConnected" : "OnJoinedRoom", player);
 	}
 
 	public static T Add<T> (string name, Component parent = null, float x = 0, bool active = true) where T : Component, new() {
@@ -159,8 +159,8 @@ public static class Host {
 				}
 			}
 			string now = string.Join(" | ", Object.FindObjectsOfType<Text>().Select(t => t.text).Where(t => t != ""));
-			if (now != seen) {
-				Debug.Log("Shown: " + (seen = now));
+			if (now != Shown) {
+				Debug.Log("Shown: " + (Shown = now));
 			}
 		}
 	}

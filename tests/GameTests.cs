@@ -125,7 +125,7 @@ public class SinglePlayer : Fresh {
 		Host.Run(1);
 		Assert.Equal(250, bike.position.x);
 		hud.Restart();
-		Host.Run(2);
+		Host.Run(3);
 		Assert.NotSame(bike, Find("Bike"));
 		Assert.Equal(0, Find("Bike").position.x);
 	}

@@ -57,9 +57,15 @@ public static class Host {
 		Run(2);
 	}
 
-	// A rider enters the room: this one (OnJoinedRoom), then the other (OnPhotonPlayerConnected).
+	// A rider enters the room: this one (OnJoinedRoom), then the other (OnPhotonPlayerConnected) with their bike.
 	public static void Join (bool other) {
 		var player = new PhotonPlayer();
+		if (other) {
+			var body = Add<Transform>("Body", Add<Transform>("Network Player"));
+			Add<MultiplayerBodyTrigger>("body trigger", body).gameObject.AddComponent<Rigidbody>();
+			Add<MeshRenderer>("4", body);
+			Add<SkinnedMeshRenderer>("vincent_Casual_Male_Lod_1", Add<Transform>("Vincent Ragdoll", body.parent));
+		}
 		PhotonNetwork.playerList = other ? new[] { new PhotonPlayer(), player } : new[] { player };
 		GameObject.Find("NetworkManager").SendMessage(other ? "OnPhotonPlayerConnected" : "OnJoinedRoom", player);
 	}
@@ -78,7 +84,7 @@ public static class Host {
 		return label;
 	}
 
-	// The level's objects, as the scene holds them; the riders only come with a race.
+	// The level's objects, as the scene holds them; the local rider only comes with a race.
 	static void Build (Scene scene) {
 		Debug.Log("Scene: " + scene.name);
 		if (scene.name == "MainMenu") {
@@ -129,11 +135,6 @@ public static class Host {
 		if (LevelManagerMultiplayer.MultiplayerMode) {
 			Add<NetworkManager>("NetworkManager");
 			Add<MultiplayerBodyTrigger>("body trigger", Add<Transform>("Body", Add<MultiplayerMotorcycle_Controller>("Me"))).gameObject.AddComponent<Rigidbody>();
-			var other = Add<Transform>("Network Player");
-			var body = Add<Transform>("Body", other);
-			Add<MultiplayerBodyTrigger>("body trigger", body).gameObject.AddComponent<Rigidbody>();
-			Add<MeshRenderer>("4", body);
-			Add<SkinnedMeshRenderer>("vincent_Casual_Male_Lod_1", Add<Transform>("Vincent Ragdoll", other));
 		}
 	}
 

@@ -54,6 +54,8 @@ public class ProgressBar : MonoBehaviour {
         {
 
             bikeadversario = GameObject.Find("Network Player/Body/body trigger");
+            if (bikeadversario == null)
+                return;
 
             body = GameObject.Find("Network Player/Body/4");
             MeshRenderer rendererbody = body.GetComponent<MeshRenderer>();

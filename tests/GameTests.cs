@@ -259,9 +259,7 @@ public class Race : Fresh {
 
 	[Fact]
 	public void ProgressBarPlacesTheMarkersAndFollowsBothRiders () {
-		Host.Open("Level1", true);
-		Host.Join(true);
-		Host.Run(1);
+		Start();
 		var bar = One<ProgressBar>();
 		Assert.Equal(-250, bar.CheckpointImg.transform.localPosition.x);
 		Assert.Same(bar.newmaterial, Find("Network Player/Body/4").gameObject.GetComponent<MeshRenderer>().material);

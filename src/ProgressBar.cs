@@ -14,7 +14,7 @@ public class ProgressBar : MonoBehaviour {
     private float distancia1;
     private float distancia2;
     private float distancia3;
-    private UnityEngine.UI.Slider slider;
+    private Slider slider;
     public Sprite checkpointSprite;
     public Image BikeImg;
     public Image BikeAdversarioImg;
@@ -27,7 +27,7 @@ public class ProgressBar : MonoBehaviour {
 
     void Start ()
     {
-        slider = gameObject.GetComponent<UnityEngine.UI.Slider>();
+        slider = gameObject.GetComponent<Slider>();
     }
 
     void Update ()

@@ -98,9 +98,7 @@ public class MultiplayerHUDManager : MonoBehaviour {
 		if (MultiplayerBodyTrigger.finish == false) {
 			// Requires an active object named "Me" with this controller. Flagging it as crashed
 			// restarts the player's bike.
-			GameObject me = GameObject.Find ("Me");
-			MultiplayerMotorcycle_Controller moto = me.GetComponent<MultiplayerMotorcycle_Controller> ();
-			moto.crashed = true;
+			GameObject.Find ("Me").GetComponent<MultiplayerMotorcycle_Controller> ().crashed = true;
 		} else {
 			restartBtn.gameObject.SetActive (false);
 		}

@@ -58,12 +58,10 @@ public class ProgressBar : MonoBehaviour {
                 return;
 
             body = GameObject.Find("Network Player/Body/4");
-            MeshRenderer rendererbody = body.GetComponent<MeshRenderer>();
-            rendererbody.material = newmaterial;
+            body.GetComponent<MeshRenderer>().material = newmaterial;
 
             vincent = GameObject.Find("Network Player/Vincent Ragdoll/vincent_Casual_Male_Lod_1");
-            SkinnedMeshRenderer renderervincent = vincent.GetComponent<SkinnedMeshRenderer>();
-            renderervincent.material = newmaterial1;
+            vincent.GetComponent<SkinnedMeshRenderer>().material = newmaterial1;
 
             print(distancia2);
             distancia2 = finish.transform.localPosition.x - bikeadversario.transform.localPosition.x;
